@@ -16,5 +16,14 @@ public class FPSParticleSystemScaler : MonoBehaviour
 
     void Update()
     {
+        if (particlesScale != oldScale)
+        {
+            foreach (ParticleSystem particles in GetComponentsInChildren<ParticleSystem>())
+            {
+                particles.startSize *= particlesScale / oldScale;
+                particles.startSpeed *= particlesScale / oldScale;
+            }
+            oldScale = particlesScale;
+        }
     }
 }

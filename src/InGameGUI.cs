@@ -36,6 +36,7 @@ public class InGameGUI : MonoBehaviour
 
 	[HideInInspector]
 	public int Mode;
+	public const int normalmode=0;
 	[HideInInspector]
 	public  int rocket_remaining;
 	int shield_value;

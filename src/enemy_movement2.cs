@@ -57,7 +57,7 @@ public class enemy_movement2 : MonoBehaviour
     {
         // Everything pauses while the golden bullet effect runs. Movement resumes once on the
         // first frame after it ends.
-        if(golden_effect_controller.is_golden_bullet)
+        if(golden_effect_controller_xray.is_golden_bullet)
         {
             return;
         }

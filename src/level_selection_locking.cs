@@ -42,6 +42,6 @@ public class level_selection_locking : MonoBehaviour {
 			}
 		}
 
-		Camera.main.SendMessage("Click");
+		Camera.main.SendMessage("play_click_sound");
 	}
 }
