@@ -121,7 +121,6 @@ public class enemy_spawner : MonoBehaviour
 		else
 		{
 			max_of_wave = Random.Range(10, 15);
-			max_of_wave = max_number_of_waves[level_no];
 			Debug.Log("maximum number of waves is not defined in aray");
 		}
 		

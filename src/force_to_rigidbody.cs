@@ -10,9 +10,7 @@ public class force_to_rigidbody : MonoBehaviour {
 		// +x.
 		force = -7f;
 		GetComponent<Rigidbody>().AddRelativeForce(force*Vector3.left);
-		// Invoke ignores methods that return IEnumerator, so make_kinematics is not run by this
-		// call.
-		Invoke("make_kinematics", 2.5f);
+		StartCoroutine(make_kinematics());
 	}
 	
 	IEnumerator make_kinematics()

@@ -35,6 +35,7 @@ public class popup_scaling : MonoBehaviour {
 	public float instantiate_z_pos=-22;
 
 	bool once;
+	bool effect_once;
 	bool first_time=true;
 	void OnEnable () {
 
@@ -43,6 +44,7 @@ public class popup_scaling : MonoBehaviour {
 			return;
 
 		once=false;
+		effect_once=false;
 
 		if(next_obj.Length > 0)
 		{
@@ -71,6 +73,7 @@ public class popup_scaling : MonoBehaviour {
 	void Start () {
 		first_time=false;
 		once=false;
+		effect_once=false;
 		if(next_obj.Length > 0)
 		{
 			foreach(GameObject obj in next_obj)
@@ -118,11 +121,11 @@ public class popup_scaling : MonoBehaviour {
 			// sound_time is 0, the quotient is infinite and the scale-up ends in one frame.
 			incrementStep += (Time.deltaTime/sound_time);
 			
-			// Spawns sound_end_effect once at 30% progress, at instantiate_z_pos depth. This sets
-			// the same once flag that is checked at completion.
-			if(incrementStep >= 0.3f && once==false)
+			// Spawns sound_end_effect once at 30% progress, at instantiate_z_pos depth. It has a
+			// flag of its own, so the completion still shows next_obj.
+			if(incrementStep >= 0.3f && effect_once==false)
 			{
-				once=true;
+				effect_once=true;
 				Instantiate(sound_end_effect,new Vector3(transform.position.x,transform.position.y,instantiate_z_pos),Quaternion.identity);
 			}
 			

@@ -48,8 +48,8 @@ public class simple_bullet_mover : MonoBehaviour
 
     public void manipulate_final_effect()
     {
-        // Only objects tagged "enemy" take damage. Any other hit just removes the bullet.
-        if (final_gb.tag == "enemy")
+        // Only soldiers, tagged "enemy_soldier", take damage. Any other hit just removes the bullet.
+        if (final_gb.tag == "enemy_soldier")
         {
             bullet_damage_value = bullet_manager.Instance.bullet_damage_capacity;
             final_gb.SendMessage("damage_is", bullet_damage_value);
