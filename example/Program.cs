@@ -136,6 +136,8 @@ public static class level_scene
         GameObject soldier = Host.prefab("soldier");
         soldier.tag = "enemy_soldier";
         Animator animator = soldier.AddComponent<Animator>();
+        // The controller's default: a soldier spawns walking, not standing.
+        animator.SetFloat("mover_speed", 0.2f);
         soldier.AddComponent<NavMeshAgent>();
         soldier.AddComponent<Collider>();
         enemy_damage damage = soldier.AddComponent<enemy_damage>();

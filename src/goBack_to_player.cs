@@ -6,7 +6,7 @@ using UnityEngine;
 public class goBack_to_player : MonoBehaviour
 {
     public Transform lerp_pos;
-    public float back_speed = 30f;
+    public float back_speed = 10f;
 
     bool is_backing;
 
