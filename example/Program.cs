@@ -199,7 +199,8 @@ public static class level_scene
         bool in_wave = false;
         string kills = "0";
         float next_shot = 0f;
-        while (!gui || !(gui.level_success_panel.activeSelf || gui.level_fail_panel.activeSelf))
+        // At most ten minutes of play.
+        for (int frame = 0; frame < 18000 && !(gui && (gui.level_success_panel.activeSelf || gui.level_fail_panel.activeSelf)); frame++)
         {
             Host.frame(1f / 30f);
             GameObject[] soldiers = GameObject.FindGameObjectsWithTag("enemy_soldier");

@@ -39,7 +39,7 @@ public abstract class scene_test
 
     protected static void run(float seconds, float dt = 0.02f)
     {
-        for (float t = 0; t < seconds; t += dt) Host.frame(dt);
+        for (int i = 0; i < Math.Round(seconds / dt); i++) Host.frame(dt);
     }
 
     protected static void until(Func<bool> done, float dt = 0.02f)

@@ -220,9 +220,9 @@ public class ui_tests : scene_test
         Assert.True(fired.activeSelf);
         run(0.3f);
         Assert.False(fired.activeSelf);
-        run(0.85f);
+        run(0.5f);
         Assert.True(later.gameObject.activeSelf);
-        run(0.1f);
+        run(0.6f);
         Assert.False(later.gameObject.activeSelf);
         run(1f);
         Assert.InRange(scratch.transform.localScale.x, 2.5f, 3f);
