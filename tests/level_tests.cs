@@ -49,9 +49,11 @@ public class level_tests : scene_test
     {
         level();
         InGameGUI first = gui;
+        GameManager.soldier_killed = 5;
         gui.paused_btn_pressed();
         gui.restart_btn_pressed();
         Host.frame(0.02f);
+        Assert.Equal((0, "0"), (GameManager.soldier_killed, gui.enemies_killed_count.text));
         Assert.False(first);
         Assert.NotSame(first, gui);
         Assert.Equal((0, 1f), (Application.loadedLevel, Time.timeScale));

@@ -17,6 +17,7 @@ public abstract class scene_test
         UnityEngine.Random.InitState(1);
         GameManager.level_no = 1;
         GameManager1.isSoundMute = false;
+        main_menu_1.mission_no = 0;
         golden_effect_controller_xray.is_golden_bullet = false;
         InGameGUI.rate_us_iterator = 1;
         level_scene.register();
