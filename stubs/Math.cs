@@ -13,7 +13,6 @@ namespace UnityEngine
         public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
         public static Vector3 back { get { return new Vector3(0, 0, -1); } }
         public static Vector3 up { get { return new Vector3(0, 1, 0); } }
-        public static Vector3 down { get { return new Vector3(0, -1, 0); } }
         public static Vector3 left { get { return new Vector3(-1, 0, 0); } }
         public static Vector3 right { get { return new Vector3(1, 0, 0); } }
 
@@ -101,7 +100,6 @@ namespace UnityEngine
         {
             return axis_angle(Vector3.up, euler.y) * axis_angle(Vector3.right, euler.x) * axis_angle(Vector3.forward, euler.z);
         }
-        public static Quaternion Euler(float x, float y, float z) { return Euler(new Vector3(x, y, z)); }
 
         public static Quaternion LookRotation(Vector3 forward)
         {

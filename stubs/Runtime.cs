@@ -22,7 +22,6 @@ namespace UnityEngine
         public static int GetInt(string key, int defaultValue = 0) { return values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
         public static void SetInt(string key, int value) { values[key] = value; }
         public static string GetString(string key, string defaultValue = "") { return values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
-        public static void SetString(string key, string value) { values[key] = value; }
         public static void DeleteAll() { values.Clear(); }
     }
 
