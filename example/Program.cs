@@ -193,7 +193,6 @@ public static class level_scene
     {
         register();
         GameManager.level_no = 1;
-        PlayerPrefs.SetInt("levels_unlocked", 1);
         Application.LoadLevel("level");
         int wave = 0;
         bool in_wave = false;

@@ -371,7 +371,7 @@ public class InGameGUI : MonoBehaviour
 			temp_total_coins=temp_total_coins+total_coins;
 			PlayerPrefs.SetInt("total_coins",temp_total_coins);
 
-			int levels_unlocked=PlayerPrefs.GetInt("levels_unlocked");
+			int levels_unlocked=PlayerPrefs.GetInt("levels_unlocked",1);
 
 			// Replaying a cleared level unlocks nothing; only the frontier level advances the
 			// count.

@@ -9,7 +9,7 @@ public class level_selection_locking : MonoBehaviour {
 	int levels_unlocked=1;
 	void OnEnable () {
 
-		levels_unlocked=PlayerPrefs.GetInt("levels_unlocked");
+		levels_unlocked=PlayerPrefs.GetInt("levels_unlocked",1);
 		mission_selected=main_menu_1.mission_no;
 
 		int local_unlocked;

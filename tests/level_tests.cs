@@ -70,8 +70,9 @@ public class level_tests : scene_test
     [Fact]
     public void a_win_saves_the_coins_once_and_shows_the_success_panel()
     {
+        load("main_menu");
+        Assert.Equal(new[] { true, false }, level_scene.menu.unlocked_levels.Skip(1).Take(2).Select(l => l.activeSelf));
         PlayerPrefs.SetInt("total_coins", 100);
-        PlayerPrefs.SetInt("levels_unlocked", 1);
         level();
         win(4, 2, 1);
         int coins = int.Parse(gui.game_end_total_coins.text);
