@@ -263,6 +263,7 @@ public class InGameGUI : MonoBehaviour
 	public void rate_us_pressed()
 	{
 		Application.OpenURL( links.rate_us_link);
+		PlayerPrefs.SetInt("rate_us_pressed",1);
 		Camera.main.SendMessage("play_click_sound");
 	}
 

@@ -175,7 +175,7 @@ public class level_tests : scene_test
         InGameGUI.rate_us_iterator = 3;
         gui.check_is_heyzap_avail();
         Assert.True(gui.rate_us_panel.activeSelf);
-        PlayerPrefs.SetInt("rate_us_pressed", 1);
+        Assert.Contains("OpenURL https://play.google.com/store/apps/details?id=com.program.shooter", output(gui.rate_us_pressed));
         gui.check_is_heyzap_avail();
         Assert.False(gui.rate_us_panel.activeSelf || gui.share_us_panel.activeSelf);
         InGameGUI.rate_us_iterator = 6;
@@ -189,7 +189,6 @@ public class level_tests : scene_test
         InGameGUI.rate_us_iterator = 9;
         gui.check_is_heyzap_avail();
         Assert.False(gui.share_us_panel.activeSelf);
-        Assert.Contains("OpenURL https://play.google.com/store/apps/details?id=com.program.shooter", output(gui.rate_us_pressed));
     }
 
     [Fact]
