@@ -104,6 +104,9 @@ public static class level_scene
         voices.open_fire = clip("open_fire", 1f);
         voices.shoot_for_head = clip("shoot_for_head", 1.5f);
         voices.try_again = clip("try_again", 1f);
+        voices.request_air_support = clip("request_air_support", 2f);
+        voices.under_heavy_fire = clip("under_heavy_fire", 2f);
+        voices.you_not_forjob = clip("you_not_forjob", 1.5f);
 
         GameObject manager = make("GameManager");
         manager.AddComponent<GameManager>();

@@ -189,6 +189,7 @@ public class enemy_tests : scene_test
         run(0.2f);
         Assert.NotEmpty(tagged("enemy_bullet"));
         Assert.Empty(tagged("rocket"));
+        Assert.Single(tagged("interactive_sound")[0].GetComponent<AudioSource>().played, c => c.name == "under_heavy_fire");
     }
 
     [Fact]

@@ -149,7 +149,8 @@ public class level_tests : scene_test
         PlayerPrefs.SetInt("medic_pack_count", 1);
         level();
         soldier();
-        gui.air_strike_pressed();
+        Assert.DoesNotContain("error:", output(gui.air_strike_pressed));
+        Assert.Contains(tagged("interactive_sound")[0].GetComponent<AudioSource>().played, c => c.name == "request_air_support");
         Assert.Empty(tagged("enemy_soldier"));
         Assert.Equal("0", gui.air_strike_count.text);
         gui.health_changes(50);

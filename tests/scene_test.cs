@@ -60,9 +60,10 @@ public abstract class scene_test
     protected static string output(Action act)
     {
         StringWriter writer = new StringWriter();
-        TextWriter old = Console.Out;
+        TextWriter old = Console.Out, old_error = Console.Error;
         Console.SetOut(writer);
-        try { act(); } finally { Console.SetOut(old); }
+        Console.SetError(writer);
+        try { act(); } finally { Console.SetOut(old); Console.SetError(old_error); }
         return writer.ToString();
     }
 
@@ -87,6 +88,7 @@ public class start_tests : scene_test
         Assert.Contains("level complete", printed);
         Assert.Contains("levels unlocked: 2", printed);
         Assert.Contains("open levels: 1 2", printed);
+        Assert.DoesNotContain("error:", printed);
         Assert.Equal(PlayerPrefs.GetInt("total_coins").ToString(), gui.game_end_total_coins.text);
     }
 }
