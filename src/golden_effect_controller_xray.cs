@@ -34,8 +34,7 @@ public class golden_effect_controller_xray : MonoBehaviour
         soldier = GameObject.FindGameObjectWithTag("enemy_soldier");
         // soldier must be found first, because SetLayer walks its children.
         SetLayer();
-        // show_xray and hide_xray toggle the skeleton bit with XOR rather than setting it, so the
-        // mask depends on how many times they have run. This call is the first toggle.
+        // The skeleton layer stays hidden until the x-ray stage.
         hide_xray();
         is_golden_bullet = true;
         if (GameObject.FindGameObjectWithTag("zoom_panel") != null)
@@ -227,12 +226,12 @@ public class golden_effect_controller_xray : MonoBehaviour
 
     void show_xray()
     {
-        cam_object.GetComponent<Camera>().cullingMask ^= 1 << LayerMask.NameToLayer("skeleton");
+        cam_object.GetComponent<Camera>().cullingMask |= 1 << LayerMask.NameToLayer("skeleton");
         xray_mesh.SetActive(true);
     }
     void hide_xray()
     {
-        cam_object.GetComponent<Camera>().cullingMask ^= 1 << LayerMask.NameToLayer("skeleton");
+        cam_object.GetComponent<Camera>().cullingMask &= ~(1 << LayerMask.NameToLayer("skeleton"));
         xray_mesh.SetActive(false);
     }
     bool first_point = false;

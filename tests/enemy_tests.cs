@@ -242,7 +242,6 @@ public class enemy_tests : scene_test
         {
             GameObject back_to = level_scene.make("lerp_pos", level_scene.player.transform);
             cam = level_scene.make("kill_cam", level_scene.player.transform);
-            cam.transform.position = new Vector3(0, 3, -5);
             cam.AddComponent<Camera>();
             cam.AddComponent<Animation>().AddClip(new AnimationClip { length = 2.9f }, "cam_anim1");
             cam.AddComponent<goBack_to_player>().lerp_pos = back_to.transform;
@@ -255,29 +254,35 @@ public class enemy_tests : scene_test
             script.cam_object = cam;
         });
         run(0.5f);
-        GameObject target = tagged("enemy_soldier")[0];
-        NavMeshAgent other = tagged("enemy_soldier")[1].GetComponent<NavMeshAgent>();
-        GameObject bullet = Object.Instantiate(golden, level_scene.player.transform.position, Quaternion.identity);
+        GameObject[] targets = tagged("enemy_soldier");
+        NavMeshAgent other = targets[1].GetComponent<NavMeshAgent>();
         Camera camera = cam.GetComponent<Camera>();
-        AudioSource hit = bullet.GetComponent<AudioSource>();
-        Assert.Equal((true, 0.005f, -1 ^ 1 << 8), (golden_effect_controller_xray.is_golden_bullet, Time.timeScale, camera.cullingMask));
-        golden_effect_controller_xray flight = bullet.GetComponent<golden_effect_controller_xray>();
-        flight.set_final_target(target.transform.position);
-        flight.set_final_gb(target);
-        target.SendMessage("golden_shot_stop_navmesh_agent", SendMessageOptions.DontRequireReceiver);
-        Assert.Equal(0f, target.GetComponent<Animator>().speed);
-        flight.start_moving();
-        GameObject xray = bullet.transform.Find("xray").gameObject;
-        until(() => xray.activeSelf);
-        Assert.Equal(-1, camera.cullingMask);
-        until(() => !golden_effect_controller_xray.is_golden_bullet);
-        Assert.Equal(("dead_soldier", 1, 1f), (target.tag, GameManager.headshot_count, Time.timeScale));
-        Assert.Equal(-1 ^ 1 << 8, camera.cullingMask);
-        Assert.Equal(cam.GetComponent<goBack_to_player>().lerp_pos.position, cam.transform.position);
-        Assert.Contains(tagged("interactive_sound")[0].GetComponent<AudioSource>().played, c => c.name == "head_shot");
-        Assert.Single(hit.played);
-        Assert.False(bullet);
-        until(() => !other.hasPath);
+        // Two bullets in a row: each shows the skeleton only at its x-ray stage.
+        for (int i = 0; i < 2; i++)
+        {
+            GameObject target = targets[i];
+            cam.transform.position = new Vector3(0, 3, -5);
+            GameObject bullet = Object.Instantiate(golden, level_scene.player.transform.position, Quaternion.identity);
+            AudioSource hit = bullet.GetComponent<AudioSource>();
+            Assert.Equal((true, 0.005f, -1 ^ 1 << 8), (golden_effect_controller_xray.is_golden_bullet, Time.timeScale, camera.cullingMask));
+            golden_effect_controller_xray flight = bullet.GetComponent<golden_effect_controller_xray>();
+            flight.set_final_target(target.transform.position);
+            flight.set_final_gb(target);
+            target.SendMessage("golden_shot_stop_navmesh_agent", SendMessageOptions.DontRequireReceiver);
+            Assert.Equal(0f, target.GetComponent<Animator>().speed);
+            flight.start_moving();
+            GameObject xray = bullet.transform.Find("xray").gameObject;
+            until(() => xray.activeSelf);
+            Assert.Equal(-1, camera.cullingMask);
+            until(() => !golden_effect_controller_xray.is_golden_bullet);
+            Assert.Equal(("dead_soldier", i + 1, 1f), (target.tag, GameManager.headshot_count, Time.timeScale));
+            Assert.Equal(-1 ^ 1 << 8, camera.cullingMask);
+            Assert.Equal(cam.GetComponent<goBack_to_player>().lerp_pos.position, cam.transform.position);
+            Assert.Contains(tagged("interactive_sound")[0].GetComponent<AudioSource>().played, c => c.name == "head_shot");
+            Assert.Single(hit.played);
+            Assert.False(bullet);
+            if (i == 0) until(() => !other.hasPath);
+        }
     }
 
     [Fact]
