@@ -16,5 +16,12 @@ public class store : MonoBehaviour
     {
         gameObject.SetActive(false);
         prev_panel.SetActive(true);
+        // Back in the level, the controls come back and the item counts show what was bought.
+        InGameGUI gui_script = GameObject.FindGameObjectWithTag("ingamegui").GetComponent<InGameGUI>();
+        if (prev_panel == gui_script.ingame_penel)
+        {
+            gui_script.ShowIngameObjects();
+            gui_script.refresh_values();
+        }
     }
 }

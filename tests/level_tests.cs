@@ -159,13 +159,16 @@ public class level_tests : scene_test
         Assert.Equal(0, PlayerPrefs.GetInt("medic_pack_count"));
         gui.medi_kit_pressed();
         Assert.True(gui.store_panel.activeSelf);
-        Assert.False(gui.ingame_penel.activeSelf);
+        Assert.False(gui.ingame_penel.activeSelf || gui.ingameObjects[0].activeSelf);
+        PlayerPrefs.SetInt("medic_pack_count", 2);
         gui.store_panel.GetComponent<store>().close_pressed();
-        Assert.True(gui.ingame_penel.activeSelf);
+        Assert.True(gui.ingame_penel.activeSelf && gui.ingameObjects[0].activeSelf);
+        Assert.Equal("2", gui.medi_kit_count.text);
         Assert.False(gui.store_panel.activeSelf);
         gui.buy_button_pressed();
         gui.store_panel.GetComponent<store>().close_pressed();
         Assert.True(gui.level_fail_panel.activeSelf);
+        Assert.False(gui.ingameObjects[0].activeSelf);
     }
 
     [Fact]
