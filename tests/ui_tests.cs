@@ -52,8 +52,8 @@ public class ui_tests : scene_test
     {
         PlayerPrefs.SetInt("total_coins", 60);
         GameObject canvas = make("canvas");
-        Text coins = make("Weapon_Selection", true, canvas.transform).AddComponent<Text>();
-        coins.gameObject.AddComponent<weapon_selection>().total_coins_text = coins;
+        Text coins = add<weapon_selection>("Weapon_Selection", w => w.total_coins_text = w.gameObject.AddComponent<Text>(), canvas.transform).total_coins_text;
+        Assert.Equal("60", coins.text);
         GameObject not_enough = make("not_enough", false);
         inventory row = add<inventory>("damage_row", i =>
         {
