@@ -11,6 +11,8 @@ namespace ArabicSupport
         // Letters that join only to the letter before them; hamza joins to neither side.
         const string right_joining = "\u0622\u0623\u0624\u0625\u0627\u0629\u062F\u0630\u0631\u0632\u0648\u0649";
         const char hamza = '\u0621';
+        // Tatweel joins on both sides and has no forms of its own.
+        const char tatweel = '\u0640';
         // First presentation form of each letter: isolated, then final, initial and medial where it has them.
         static readonly Dictionary<char, int> forms = build_forms();
 
@@ -28,7 +30,18 @@ namespace ArabicSupport
         }
 
         static bool is_letter(char c) { return forms.ContainsKey(c); }
-        static bool joins_next(char c) { return is_letter(c) && c != hamza && right_joining.IndexOf(c) < 0; }
+        // Vowel marks are transparent: the letters on both sides join as if they weren't there.
+        static bool is_mark(char c) { return c >= '\u064B' && c <= '\u0652'; }
+        static bool joins_previous(char c) { return c == tatweel || is_letter(c) && c != hamza; }
+        static bool joins_next(char c) { return c == tatweel || joins_previous(c) && right_joining.IndexOf(c) < 0; }
+
+        // The nearest character before (step -1) or after (step 1) position i that is not a vowel mark.
+        static char neighbour(string line, int i, int step)
+        {
+            for (i += step; i >= 0 && i < line.Length; i += step)
+                if (!is_mark(line[i])) return line[i];
+            return '\0';
+        }
 
         public static string Fix(string str)
         {
@@ -42,7 +55,7 @@ namespace ArabicSupport
             {
                 char c = line[i];
                 if (!is_letter(c)) { shaped.Append(c); continue; }
-                bool joined_before = c != hamza && i > 0 && joins_next(line[i - 1]);
+                bool joined_before = c != hamza && joins_next(neighbour(line, i, -1));
                 int alef = c == '\u0644' && i + 1 < line.Length ? "\u0622\u0623\u0625\u0627".IndexOf(line[i + 1]) : -1;
                 if (alef >= 0)
                 {
@@ -51,14 +64,15 @@ namespace ArabicSupport
                     i++;
                     continue;
                 }
-                bool joined_after = joins_next(c) && i + 1 < line.Length && is_letter(line[i + 1]) && line[i + 1] != hamza;
+                bool joined_after = joins_next(c) && joins_previous(neighbour(line, i, 1));
                 int form = joined_before && joined_after ? 3 : joined_before ? 1 : joined_after ? 2 : 0;
                 shaped.Append((char)(forms[c] + form));
             }
             return shaped.ToString();
         }
 
-        // Reverses the line for left-to-right display, runs of digits and Latin letters staying in reading order.
+        // Reverses the line for left-to-right display, runs of digits and Latin letters staying in reading order
+        // and each vowel mark staying right after its letter.
         static string left_to_right(string line)
         {
             List<string> runs = new List<string>();
@@ -67,6 +81,7 @@ namespace ArabicSupport
                 int end = i;
                 while (end < line.Length && (char.IsDigit(line[end]) || line[end] < 0x80 && char.IsLetter(line[end]))) end++;
                 if (end == i) end++;
+                while (end < line.Length && is_mark(line[end])) end++;
                 runs.Add(line.Substring(i, end - i));
                 i = end;
             }

@@ -123,6 +123,10 @@ public class ui_tests : scene_test
         language_changer.language_number = 5;
         label.change_runtime();
         Assert.Equal("12 \uFEE1\uFEFC\uFEB3 \uFE96\uFEF4\uFE91", label.GetComponent<Text>().text);
+        // Vowel marks don't break the joins and stay after their letters; tatweel joins on both sides.
+        label.texts[5] = "\u0645\u064F\u062D\u064E\u0645\u0651\u064E\u062F \u0628\u0640";
+        label.change_runtime();
+        Assert.Equal("\u0640\uFE91 \uFEAA\uFEE4\u0651\u064E\uFEA4\u064E\uFEE3\u064F", label.GetComponent<Text>().text);
     }
 
     [Fact]
