@@ -261,6 +261,7 @@ public class enemy_tests : scene_test
         for (int i = 0; i < 2; i++)
         {
             GameObject target = targets[i];
+            // The kill cam starts away from the player, where its animation would take it.
             cam.transform.position = new Vector3(0, 3, -5);
             GameObject bullet = Object.Instantiate(golden, level_scene.player.transform.position, Quaternion.identity);
             AudioSource hit = bullet.GetComponent<AudioSource>();
