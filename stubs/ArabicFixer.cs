@@ -33,7 +33,7 @@ namespace ArabicSupport
         // Vowel marks are transparent: the letters on both sides join as if they weren't there.
         static bool is_mark(char c) { return c >= '\u064B' && c <= '\u0652'; }
         static bool joins_previous(char c) { return c == tatweel || is_letter(c) && c != hamza; }
-        static bool joins_next(char c) { return c == tatweel || joins_previous(c) && right_joining.IndexOf(c) < 0; }
+        static bool joins_next(char c) { return joins_previous(c) && right_joining.IndexOf(c) < 0; }
 
         // The nearest character before (step -1) or after (step 1) position i that is not a vowel mark.
         static char neighbour(string line, int i, int step)
