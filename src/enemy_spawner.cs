@@ -200,12 +200,12 @@ public class enemy_spawner : MonoBehaviour
 				current_wave = current_wave + 1;
 				// At most one heli and one humvee join per finished wave. After the last wave, any
 				// that haven't spawned yet are all spawned at once.
-				if(heli_generated < number_of_helis[level_no])
+				if(level_no < number_of_helis.Length && heli_generated < number_of_helis[level_no])
 				{
 					make_heli();
 					heli_generated++;
 				}
-				if(humvee_generated < number_of_humvees[level_no])
+				if(level_no < number_of_humvees.Length && humvee_generated < number_of_humvees[level_no])
 				{
 					make_humvee();
 					humvee_generated++;
@@ -215,13 +215,13 @@ public class enemy_spawner : MonoBehaviour
 				{
 					GameManager.waves_completed = true;
 					
-					while(humvee_generated < number_of_humvees[level_no])
+					while(level_no < number_of_humvees.Length && humvee_generated < number_of_humvees[level_no])
 					{
 						
 						make_humvee();
 						humvee_generated++;
 					}
-					while(heli_generated < number_of_helis[level_no])
+					while(level_no < number_of_helis.Length && heli_generated < number_of_helis[level_no])
 					{
 						
 						make_heli();
@@ -268,7 +268,7 @@ public class enemy_spawner : MonoBehaviour
 	{
 		
 		humvee_rand_pos = Random.Range(0, max_humvee_start_pos);
-		if(number_of_humvees[level_no]>0)
+		if(level_no < number_of_humvees.Length && number_of_humvees[level_no]>0)
 		{
 			for(int i=1; i<= number_of_humvees[level_no]; i++)
 			{
@@ -285,7 +285,7 @@ public class enemy_spawner : MonoBehaviour
 	/// </summary>
 	public void invoke_heli()
 	{
-		for(int i=1; i<=number_of_helis[level_no]; i++)
+		for(int i=1; level_no < number_of_helis.Length && i<=number_of_helis[level_no]; i++)
 		{
 			Invoke("make_heli", i*12 );
 		}

@@ -59,10 +59,16 @@ public class enemy_tests : scene_test
     }
 
     [Fact]
-    public void a_level_without_a_wave_size_still_spawns_soldiers()
+    public void a_level_without_a_wave_size_or_vehicle_counts_still_spawns_its_waves()
     {
-        level(() => spawner.max_number_of_waves = new int[0]);
+        level(() =>
+        {
+            spawner.max_number_of_waves = new int[0];
+            spawner.number_of_helis = spawner.number_of_humvees = new[] { 0 };
+        });
         until(() => tagged("enemy_soldier").Length >= 10);
+        run(0.5f);
+        Assert.Equal(3, enemy_spawner.max_rockets);
     }
 
     [Fact]
