@@ -36,5 +36,6 @@ public class clip_size_manager : MonoBehaviour
                 bullets[i].SetActive(false);
             }
         }
+        last_time_bullets = numbers;
     }
 }
