@@ -110,7 +110,7 @@ public class InGameGUI : MonoBehaviour
 
 		player_health=100;
 		// Keeps the display awake during play and locks the screen to landscape.
-		Screen.sleepTimeout=(int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout=SleepTimeout.NeverSleep;
 		Screen.orientation=ScreenOrientation.LandscapeLeft;
 	}	
 	
@@ -426,7 +426,7 @@ public class InGameGUI : MonoBehaviour
 		player_health=100-overall_damage;
 
 		shield_value=0;
-		float health=(float)player_health/100f;
+		float health=player_health/100f;
 		// Set before clamping; Image.fillAmount itself keeps the value within 0 to 1.
 		health_value_count.fillAmount=health;
 

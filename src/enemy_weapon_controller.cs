@@ -97,7 +97,7 @@ public class enemy_weapon_controller : MonoBehaviour
                
            
                 next_fire_time = Time.time ;
-				temp_bullet = (GameObject)Instantiate(bullet_prefab, bullet_pos.position, Quaternion.identity);
+				temp_bullet = Instantiate(bullet_prefab, bullet_pos.position, Quaternion.identity);
 				bullet_mover_script = temp_bullet.GetComponent<enemy_bullet_mover>();
                 // The integer Random.Range gives an offset of 0 to 3 on x and y, so shots scatter
                 // only up and to one side.
@@ -114,7 +114,7 @@ public class enemy_weapon_controller : MonoBehaviour
 				   
 			   
 					next_fire_time = Time.time ;
-					temp_bullet = (GameObject)Instantiate(bullet_prefab, bullet_pos.position, Quaternion.identity);
+					temp_bullet = Instantiate(bullet_prefab, bullet_pos.position, Quaternion.identity);
 				
 					bullet_mover_script = temp_bullet.GetComponent<enemy_bullet_mover>();
                     bullet_mover_script.target = new Vector3(player_pos.x+ Random.Range(0,4), player_pos.y+ Random.Range(0,4), player_pos.z);
@@ -139,7 +139,7 @@ public class enemy_weapon_controller : MonoBehaviour
 		           
 		           
 					next_fire_time = Time.time ;
-					temp_bullet = (GameObject)Instantiate(rocket_prefab, bullet_pos.position, Quaternion.identity);
+					temp_bullet = Instantiate(rocket_prefab, bullet_pos.position, Quaternion.identity);
 				
 					bullet_mover_script = temp_bullet.GetComponent<enemy_bullet_mover>();
                     bullet_mover_script.target = new Vector3(player_pos.x+ Random.Range(0,4), player_pos.y+ Random.Range(0,4), player_pos.z);
