@@ -147,9 +147,8 @@ public class InGameGUI : MonoBehaviour
 		//===steel_buster_updating starting values gui===
 
 		update_soldier_killed();
-		int dmg=0;
 		// Zero damage resets the bar to full and hides the armor label.
-		health_changes(dmg);
+		health_changes(0);
 
 	}
 

@@ -79,7 +79,6 @@ public class enemy_movement2 : MonoBehaviour
             {
                 counter = 0;
                float  temp_dis = Vector3.Distance(transform.position, target_transform.position);
-                float temp_dd = agent.remainingDistance;
             
 				if(temp_dis <= 1)
                 {

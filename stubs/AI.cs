@@ -8,7 +8,6 @@ namespace UnityEngine.AI
         bool stopped;
         Vector3 destination;
 
-        public float remainingDistance { get { return hasPath ? Vector3.Distance(transform.position, destination) : 0f; } }
         public bool SetDestination(Vector3 target) { destination = target; hasPath = true; return true; }
         public void Stop() { stopped = true; }
         public void Resume() { stopped = false; }
