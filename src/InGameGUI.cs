@@ -106,7 +106,7 @@ public class InGameGUI : MonoBehaviour
 	public static int rate_us_iterator = 1;
 	void Awake(){
 		
-		Mode=0;
+		Mode=normalmode;
 
 		player_health=100;
 		// Keeps the display awake during play and locks the screen to landscape.
@@ -228,7 +228,7 @@ public class InGameGUI : MonoBehaviour
 		ShowIngameObjects();
 
 		Time.timeScale=1.0f;
-		Mode=0;
+		Mode=normalmode;
 		
 		ingame_penel.SetActive(true);
 		pause_panel.SetActive(false);
