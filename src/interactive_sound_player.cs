@@ -118,8 +118,8 @@ public class interactive_sound_player : MonoBehaviour
         {
             // Random.Range with ints excludes the max, so every index from 0 to Length-1 can be
             // picked.
-            int a = UnityEngine.Random.Range(0, mission_accom.Length);
-            audio_player.PlayOneShot(mission_accom[a], 2f);
+            int clip_index = UnityEngine.Random.Range(0, mission_accom.Length);
+            audio_player.PlayOneShot(mission_accom[clip_index], 2f);
         }
     }
 
@@ -174,26 +174,26 @@ public class interactive_sound_player : MonoBehaviour
             return;
         }
         // The array needs at least one clip, because Range(0, 0) returns 0.
-        int a = UnityEngine.Random.Range(0, generic_mission_fail.Length);
-        audio_player.PlayOneShot(generic_mission_fail[a], 2f);
+        int clip_index = UnityEngine.Random.Range(0, generic_mission_fail.Length);
+        audio_player.PlayOneShot(generic_mission_fail[clip_index], 2f);
     }
 
     public void play_wave_sound()
     {
         // The random draw happens before the mute check, so it happens even when muted.
-        int a = UnityEngine.Random.Range(0, wave_sounds.Length);
+        int clip_index = UnityEngine.Random.Range(0, wave_sounds.Length);
         if (GameManager1.isSoundMute)
         {
             return;
         }
-        audio_player.PlayOneShot(wave_sounds[a], 2f);
+        audio_player.PlayOneShot(wave_sounds[clip_index], 2f);
     }
 
     /// <summary>
     /// One-slot queue. The first request made while a clip plays waits. Requests made while one is
     /// already queued play immediately.
     /// </summary>
-    public void generic_player(AudioClip sound_name)
+    public void generic_player(AudioClip sound_clip)
     {
         if (GameManager1.isSoundMute)
         {
@@ -202,15 +202,15 @@ public class interactive_sound_player : MonoBehaviour
         if (current_clip != null && audio_player.isPlaying && !is_queued)
         {
             is_queued = true;
-            queued_clip = sound_name;
+            queued_clip = sound_clip;
             // Waits the full length of the current clip, in scaled time, not just the time it has
             // left.
             StartCoroutine(play_queued(current_clip.length));
         }
         else
         {            
-            current_clip = sound_name;
-            audio_player.PlayOneShot(sound_name, generic_vol);
+            current_clip = sound_clip;
+            audio_player.PlayOneShot(sound_clip, generic_vol);
         }
     }
 
@@ -233,8 +233,8 @@ public class interactive_sound_player : MonoBehaviour
         {
             return;
         }
-        int a = UnityEngine.Random.Range(0, you_are_spotted.Length);
-        audio_player.PlayOneShot(you_are_spotted[a], 2f);
+        int clip_index = UnityEngine.Random.Range(0, you_are_spotted.Length);
+        audio_player.PlayOneShot(you_are_spotted[clip_index], 2f);
     }
 
     public void play_youare_notgood()
@@ -248,8 +248,8 @@ public class interactive_sound_player : MonoBehaviour
         {
             return;
         }
-        int a = UnityEngine.Random.Range(0, dont_waste_bullet.Length);
-        audio_player.PlayOneShot(dont_waste_bullet[a], 2f);
+        int clip_index = UnityEngine.Random.Range(0, dont_waste_bullet.Length);
+        audio_player.PlayOneShot(dont_waste_bullet[clip_index], 2f);
     }
 
     public void play_golden_shot()
@@ -259,8 +259,8 @@ public class interactive_sound_player : MonoBehaviour
         {
             return;
         }
-        int a = UnityEngine.Random.Range(0, golden_bullet.Length);
-        audio_player.PlayOneShot(golden_bullet[a], 2f);
+        int clip_index = UnityEngine.Random.Range(0, golden_bullet.Length);
+        audio_player.PlayOneShot(golden_bullet[clip_index], 2f);
     }
 
     public void play_head_shot()
@@ -278,8 +278,8 @@ public class interactive_sound_player : MonoBehaviour
         {
             return;
         }
-        int a = UnityEngine.Random.Range(0, kill_them_all.Length);
-        audio_player.PlayOneShot(kill_them_all[a], 2f);
+        int clip_index = UnityEngine.Random.Range(0, kill_them_all.Length);
+        audio_player.PlayOneShot(kill_them_all[clip_index], 2f);
     }
 
     public void play_kill_them_all()
@@ -288,8 +288,8 @@ public class interactive_sound_player : MonoBehaviour
         {            
             return;
         }
-        int a = UnityEngine.Random.Range(0, kill_them_all.Length);
-        audio_player.PlayOneShot(kill_them_all[a], 2f);
+        int clip_index = UnityEngine.Random.Range(0, kill_them_all.Length);
+        audio_player.PlayOneShot(kill_them_all[clip_index], 2f);
     }
 
     public void play_shoot_for_head()
@@ -322,10 +322,10 @@ public class interactive_sound_player : MonoBehaviour
             return;
         }
         // Plays one call in three on average, at a random volume between 0.01 and 0.5.
-        float a = UnityEngine.Random.Range(0.01f, 0.5f);
+        float volume = UnityEngine.Random.Range(0.01f, 0.5f);
         if (UnityEngine.Random.Range(0, 3) == 0)
         {
-            audio_player.PlayOneShot(fire_sound,a);
+            audio_player.PlayOneShot(fire_sound,volume);
         }
     }
 }
