@@ -72,7 +72,7 @@ public class enemy_weapon_controller : MonoBehaviour
 				
 				// Range is checked every fifth frame against the root object's position. Once the
 				// player is in range, firing never stops.
-				float temp_distance = Vector3.Distance(player.transform.position, transform.root.gameObject.transform.position);
+				float temp_distance = Vector3.Distance(player.position, transform.root.position);
 				if(temp_distance < min_distance)
 				{
 					can_fire = true;

@@ -132,7 +132,7 @@ public class golden_effect_controller_xray : MonoBehaviour
         new_cam.AddComponent<Camera>();
         new_cam.transform.position = cam_object.transform.position;
         new_cam.transform.rotation = cam_object.transform.rotation;
-        xray_mesh.gameObject.transform.parent = new_cam.gameObject.transform;
+        xray_mesh.transform.parent = new_cam.transform;
         Destroy(new_cam, 3);
     }
 
@@ -162,7 +162,7 @@ public class golden_effect_controller_xray : MonoBehaviour
             // 10000 damage so the soldier dies whatever its health.
             final_gb.SendMessage("damage_is", 10000f);
         }
-        (GameObject.FindGameObjectWithTag("gun")).GetComponent<Gun>().do_headshot_things();
+        GameObject.FindGameObjectWithTag("gun").GetComponent<Gun>().do_headshot_things();
         gameObject.SendMessage("play_hit_sound");
 
         stop_cam_nullparent();
@@ -196,7 +196,7 @@ public class golden_effect_controller_xray : MonoBehaviour
     {
         // The camera and its lerp_pos are unparented, so moves of their former parents no longer
         // carry them.
-        cam_object.GetComponent<goBack_to_player>().lerp_pos.gameObject.transform.parent = null;
+        cam_object.GetComponent<goBack_to_player>().lerp_pos.parent = null;
         cam_object.transform.parent = null;
         Animation anim = cam_object.GetComponent<Animation>();
         anim.Stop();
