@@ -33,7 +33,7 @@ public class enemy_spawner : MonoBehaviour
 	
 	public GameObject humvee_prefab;
 	public int[] number_of_humvees;
-	class_of_trans start_pos_script;
+	class_of_trans humvee_start_pos;
 	int max_humvee_start_pos;
 	int humvee_rand_pos;
 	int humvee_generated;
@@ -105,8 +105,8 @@ public class enemy_spawner : MonoBehaviour
 		max_waves = number_of_waves[level_no];
 		current_wave = 0;
 		
-		start_pos_script = GameObject.FindGameObjectWithTag("humvee_spawn_pos").GetComponent<class_of_trans>();
-		max_humvee_start_pos = start_pos_script.trasn.Length;
+		humvee_start_pos = GameObject.FindGameObjectWithTag("humvee_spawn_pos").GetComponent<class_of_trans>();
+		max_humvee_start_pos = humvee_start_pos.trasn.Length;
 		humvee_rand_pos = Random.Range(0, max_humvee_start_pos);
 		
 		
@@ -236,7 +236,7 @@ public class enemy_spawner : MonoBehaviour
 	{
 		if (humvee_prefab != null)
 		{
-			GameObject temp_humvee = Instantiate(humvee_prefab, start_pos_script.trasn[humvee_rand_pos].position, Quaternion.identity);
+			GameObject temp_humvee = Instantiate(humvee_prefab, humvee_start_pos.trasn[humvee_rand_pos].position, Quaternion.identity);
 			temp_humvee.SendMessage("set_spawn_id", humvee_rand_pos);
 			humvee_rand_pos++;
 			if(humvee_rand_pos>= max_humvee_start_pos)

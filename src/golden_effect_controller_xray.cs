@@ -205,10 +205,10 @@ public class golden_effect_controller_xray : MonoBehaviour
 
     public void stop_all_enemies()
     {
-        GameObject[] enemy_navmesh = GameObject.FindGameObjectsWithTag("enemy_soldier");
-        if (enemy_navmesh.Length > 0)
+        GameObject[] enemy_soldier_list = GameObject.FindGameObjectsWithTag("enemy_soldier");
+        if (enemy_soldier_list.Length > 0)
         {
-            foreach (GameObject gb in enemy_navmesh)
+            foreach (GameObject gb in enemy_soldier_list)
             {
                 if (gb != null)
                 {

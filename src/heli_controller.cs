@@ -20,13 +20,13 @@ public class heli_controller : MonoBehaviour
     void Start()
     {
         player = GameObject.FindGameObjectWithTag("Player").transform;
-		class_of_trans tempheli_class = GameObject.FindGameObjectWithTag("heli_dest_pos").GetComponent<class_of_trans>();
+		class_of_trans heli_dest_pos = GameObject.FindGameObjectWithTag("heli_dest_pos").GetComponent<class_of_trans>();
 		int i;
 		// Falls back to a random destination when no valid spawn index was received.
-		if(my_pos_id==-1 || my_pos_id>= tempheli_class.trasn.Length)
+		if(my_pos_id==-1 || my_pos_id>= heli_dest_pos.trasn.Length)
 		{
 			
-			 i =Random .Range(0, tempheli_class.trasn.Length);
+			 i =Random .Range(0, heli_dest_pos.trasn.Length);
 			 
 		}
 		else
@@ -35,7 +35,7 @@ public class heli_controller : MonoBehaviour
 		}
 		
 		
-		temp_target = tempheli_class.trasn[i];
+		temp_target = heli_dest_pos.trasn[i];
 		
 		flying = true;
 		
